@@ -792,7 +792,7 @@ namespace QAPICsWrapper
             // by a tab, is not matched.
             int pos = commandParameters.IndexOf("-cs ");
             string substr = string.Empty;
-            if (pos > 0)
+            if (pos >= 0)
             {
                 // Skips the three characters "-cs", leaving the separating space for Trim to
                 // remove.
