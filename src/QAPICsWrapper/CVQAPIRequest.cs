@@ -310,9 +310,8 @@ namespace QAPICsWrapper
                 case "jobhistory":
                     return Convert.ToInt32(QAPI_ListSubType.QAPI_LIST_JOBHISTORY).ToString();
 
-                // This word yields the same code as "jobhistory", which is 19.
                 case "lastjob":
-                    return Convert.ToInt32(QAPI_ListSubType.QAPI_LIST_JOBHISTORY).ToString();
+                    return Convert.ToInt32(QAPI_ListSubType.QAPI_LIST_LASTBACKUPJOB).ToString();
 
                 case "clientgroup":
                     return Convert.ToInt32(QAPI_ListSubType.QAPI_LIST_CLIENTGROUP).ToString();

@@ -22,6 +22,7 @@ public class CVQAPIRequestTests
     public void ListWordGivesItsCode()
     {
         Assert.Equal("10", CVQAPIRequest.GetQAPIListSubType("job"));
+        Assert.Equal("20", CVQAPIRequest.GetQAPIListSubType("lastjob"));
         Assert.Equal("-1", CVQAPIRequest.GetQAPIListSubType("Job"));
         Assert.Equal("-1", CVQAPIRequest.GetQAPIListSubType(null));
     }
