@@ -615,28 +615,25 @@ namespace QAPICsWrapper
         /// <returns> response XML of execution of QAPI request </returns>
         public static string ExecuteQAPIReqXMLResult(int userId, string tokenString, int localeId, string function, string strXml, string command, string subcommand, uint messageId, string commandParameters, Dictionary<string, string> lstCmdParamters = null, bool convertNameToIdForReq = false, CvEntitiesMsg.PIOutputFormatFlags flags = null)
         {
-            // Holds the handler's return code, not a line number.
-            int line = 0;
-            string err = string.Empty;
+            int returnCode = 0;
             string responseXML = string.Empty;
-            string errorCode = string.Empty;
 
             XMLEncoder encoder = new XMLEncoder();
             encoder.SetNoIndent();
             try
             {
-                line = QAPIHandler.HandleQAPIReq(GetPInfoXML(userId, tokenString, localeId, command, subcommand, messageId, commandParameters, lstCmdParamters, convertNameToIdForReq, flags), strXml, ref responseXML);
-                if (line != 0 && string.IsNullOrEmpty(responseXML))
+                returnCode = QAPIHandler.HandleQAPIReq(GetPInfoXML(userId, tokenString, localeId, command, subcommand, messageId, commandParameters, lstCmdParamters, convertNameToIdForReq, flags), strXml, ref responseXML);
+                if (returnCode != 0 && string.IsNullOrEmpty(responseXML))
                 {
-                    var response = new GenericResp { errorCode = Convert.ToInt32(line), errorMessage = "Operation Failed" };
+                    var response = new GenericResp { errorCode = returnCode, errorMessage = "Operation Failed" };
                     responseXML = encoder.encodeObject(response);
                 }
-                else if (line == 0 && responseXML == string.Empty)
+                else if (returnCode == 0 && responseXML == string.Empty)
                 {
-                    var response = new GenericResp { errorCode = Convert.ToInt32(line), errorMessage = "Operation Successful!" };
+                    var response = new GenericResp { errorCode = returnCode, errorMessage = "Operation Successful!" };
                     responseXML = encoder.encodeObject(response);
                 }
-                else if (line != 0 && (!string.IsNullOrEmpty(responseXML)))
+                else if (returnCode != 0 && (!string.IsNullOrEmpty(responseXML)))
                 {
                     try
                     {
@@ -646,7 +643,7 @@ namespace QAPICsWrapper
                     {
                         // Uses the static encode rather than the no-indent instance, so formatting
                         // of this branch may differ from the others.
-                        responseXML = XMLEncoder.encode(new GenericResp { errorCode = Convert.ToInt32(line), errorMessage = responseXML });
+                        responseXML = XMLEncoder.encode(new GenericResp { errorCode = returnCode, errorMessage = responseXML });
                     }
                 }
             }
@@ -655,8 +652,7 @@ namespace QAPICsWrapper
                 // Exceptions become error code 1 with the exception message, so this method also
                 // never throws. Only the XML is returned, so the code is recoverable only by
                 // reading it.
-                errorCode = e.Message;
-                var response = new GenericResp { errorCode = 1, errorMessage = errorCode};
+                var response = new GenericResp { errorCode = 1, errorMessage = e.Message };
                 responseXML = encoder.encodeObject(response);
             }
             
