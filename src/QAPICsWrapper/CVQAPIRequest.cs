@@ -585,7 +585,7 @@ namespace QAPICsWrapper
                     // and valid XML is returned unchanged.
                     try
                     {
-                        var xml = XDocument.Parse(responseXML);
+                        XDocument.Parse(responseXML);
                     }
                     catch
                     {
@@ -637,7 +637,7 @@ namespace QAPICsWrapper
                 {
                     try
                     {
-                        var xml = XDocument.Parse(responseXML);
+                        XDocument.Parse(responseXML);
                     }
                     catch
                     {
