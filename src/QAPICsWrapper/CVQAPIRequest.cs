@@ -729,7 +729,7 @@ namespace QAPICsWrapper
 
             // An explicit csName wins. Short-circuit evaluation means the argument string is
             // parsed only when none was given, and the parser fills csName through ref.
-            if (!string.IsNullOrEmpty(csName) || doesCommandParamterHasCSName(commandParameters, ref csName))
+            if (!string.IsNullOrEmpty(csName) || doesCommandParameterHasCSName(commandParameters, ref csName))
             {
                 NameValue cmdArgsCS = new NameValue();
                 cmdArgsCS.name = "QAPI_COMMSERVERNAME";
@@ -773,15 +773,15 @@ namespace QAPICsWrapper
 
         /// <summary>
         /// Takes the first space-delimited word after "-cs " as the server name. For example, "-sn
-        /// a -cs srv1 -x" gives "srv1". Returns false and leaves csName unchanged when the switch
-        /// is absent or nothing follows it.
+        /// a -cs srv1 -x" gives "srv1". Returns false when the switch is absent, leaving csName
+        /// unchanged, or when nothing follows it, leaving csName empty.
         /// </summary>
-        private static bool doesCommandParamterHasCSName(string commandParameters, ref string csName)
+        private static bool doesCommandParameterHasCSName(string commandParameters, ref string csName)
         {
-            bool bCSUser = false;
+            bool hasCSName = false;
             if (string.IsNullOrEmpty(commandParameters))
             {
-                return bCSUser;
+                return hasCSName;
             }
             // The trailing space is required, so "-cs" at the very end of the string, or followed
             // by a tab, is not matched.
@@ -795,11 +795,11 @@ namespace QAPICsWrapper
                 csName = substr.Trim().Split(' ')[0].Trim();
                 if (!string.IsNullOrEmpty(csName))
                 {
-                    bCSUser = true;
+                    hasCSName = true;
                 }
 
             }
-            return bCSUser;
+            return hasCSName;
         }
 
         /// <summary>
@@ -849,9 +849,9 @@ namespace QAPICsWrapper
             if (association != null)
                 request.association = association;
             
-            ListOptions filterOprions = new ListOptions();
-            filterOprions.propertyLevel = lstPropertyLevel;
-            request.filterOptions = filterOprions;
+            ListOptions filterOptions = new ListOptions();
+            filterOptions.propertyLevel = lstPropertyLevel;
+            request.filterOptions = filterOptions;
             return request;
         }
 
