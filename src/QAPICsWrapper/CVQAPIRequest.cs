@@ -786,13 +786,11 @@ namespace QAPICsWrapper
             // The trailing space is required, so "-cs" at the very end of the string, or followed
             // by a tab, is not matched.
             int pos = commandParameters.IndexOf("-cs ");
-            string substr = string.Empty;
             if (pos >= 0)
             {
                 // Skips the three characters "-cs", leaving the separating space for Trim to
                 // remove.
-                substr = commandParameters.Substring(pos + 3);
-                csName = substr.Trim().Split(' ')[0].Trim();
+                csName = commandParameters.Substring(pos + 3).Trim().Split(' ')[0].Trim();
                 if (!string.IsNullOrEmpty(csName))
                 {
                     hasCSName = true;
